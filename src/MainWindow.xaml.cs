@@ -14,7 +14,7 @@ namespace ResolutionSelector
         [DllImport("user32.dll")]
         public static extern bool EnumDisplaySettings(string deviceName, int modeNum, ref DEVMODE devMode);
         string introName = "GP_Rebels-Iowa.exe";
-        List<string> resolutionzNoDuplicatez;
+        List<string> distinctResolutions;
         /// <summary>
         /// Starts true to match the checkbox's IsChecked in the XAML.
         /// </summary>
@@ -32,7 +32,7 @@ namespace ResolutionSelector
             // Using PreviewKeyDown catches Escape even while the combo box has focus.
             PreviewKeyDown += HandleEsc;
 
-            List<string> resolutionzSet = new List<string>();
+            List<string> allResolutions = new List<string>();
             DEVMODE vDevMode = new DEVMODE();
             int i = 0;
 
@@ -42,15 +42,15 @@ namespace ResolutionSelector
             {
                 // The " * " separator matters: the start button takes the first and last
                 // space-separated tokens as width and height.
-                resolutionzSet.Add(vDevMode.dmPelsWidth.ToString() + " * " + vDevMode.dmPelsHeight.ToString());
+                allResolutions.Add(vDevMode.dmPelsWidth.ToString() + " * " + vDevMode.dmPelsHeight.ToString());
                 i++;
             }
 
             // Modes repeat the same width and height for each refresh rate and colour depth, so
             // only distinct strings are kept.
-            resolutionzNoDuplicatez = resolutionzSet.Distinct().ToList();
+            distinctResolutions = allResolutions.Distinct().ToList();
 
-            comboBox.ItemsSource = resolutionzNoDuplicatez;
+            comboBox.ItemsSource = distinctResolutions;
         }
 
         void HandleEsc(object sender, KeyEventArgs e)
@@ -65,7 +65,7 @@ namespace ResolutionSelector
             string arguments = "1280 720 " + Convert.ToInt32(setFullscreen).ToString() + " " + Convert.ToInt32(setVsync).ToString();
             // The index is valid here because the combo box is bound to this same list.
             if (currentComboBoxIndex != -1)
-                arguments = resolutionzNoDuplicatez[currentComboBoxIndex].Split(' ').First() + " " + resolutionzNoDuplicatez[currentComboBoxIndex].Split(' ').Last() + " " + Convert.ToInt32(setFullscreen).ToString() + " " + Convert.ToInt32(setVsync).ToString();
+                arguments = distinctResolutions[currentComboBoxIndex].Split(' ').First() + " " + distinctResolutions[currentComboBoxIndex].Split(' ').Last() + " " + Convert.ToInt32(setFullscreen).ToString() + " " + Convert.ToInt32(setVsync).ToString();
             // Arguments go in the order width, height, fullscreen, vsync.
             Process.Start(introName, arguments);
             Close();
