@@ -62,7 +62,7 @@ namespace ResolutionSelector
         private void button_Click(object sender, RoutedEventArgs e)
         {
             // With no selection this stays 1280 by 720; flags become 1 or 0, e.g. "1280 720 1 0".
-            string arguments = "1280 720 " + Convert.ToInt32(setFullscreen).ToString() + " " + Convert.ToInt32(setVsync).ToString();
+            string arguments = xResolution + " " + yResolution + " " + Convert.ToInt32(setFullscreen).ToString() + " " + Convert.ToInt32(setVsync).ToString();
             // The index is valid here because the combo box is bound to this same list.
             if (currentComboBoxIndex != -1)
                 arguments = distinctResolutions[currentComboBoxIndex].Split(' ').First() + " " + distinctResolutions[currentComboBoxIndex].Split(' ').Last() + " " + Convert.ToInt32(setFullscreen).ToString() + " " + Convert.ToInt32(setVsync).ToString();
